@@ -68,11 +68,11 @@ namespace MobileInventurTastaturScanner {
 
                         // EAN
                         else {
-                            sSQL += "WHERE EAN_1 = '" + i64ArtikelNrEAN + "' OR " +
+                            sSQL += "WHERE (EAN_1 = '" + i64ArtikelNrEAN + "' OR " +
                             "EAN_2 = '" + i64ArtikelNrEAN + "' OR " +
                             "EAN_3 = '" + i64ArtikelNrEAN + "' OR " +
                             "EAN_4 = '" + i64ArtikelNrEAN + "' OR " +
-                            "EAN_5 = '" + i64ArtikelNrEAN + "' ";
+                            "EAN_5 = '" + i64ArtikelNrEAN + "') ";
                         }
                         if (!String.IsNullOrEmpty(sLagerNr)) {
                             sSQL += "AND Inventur.LagerNr = @LagerNr ";
@@ -106,11 +106,11 @@ namespace MobileInventurTastaturScanner {
 
                         // EAN
                         else {
-                            sSQL += "WHERE EAN_1 = '" + i64ArtikelNrEAN + "' OR " +
+                            sSQL += "WHERE (EAN_1 = '" + i64ArtikelNrEAN + "' OR " +
                             "EAN_2 = '" + i64ArtikelNrEAN + "' OR " +
                             "EAN_3 = '" + i64ArtikelNrEAN + "' OR " +
                             "EAN_4 = '" + i64ArtikelNrEAN + "' OR " +
-                            "EAN_5 = '" + i64ArtikelNrEAN + "' ";
+                            "EAN_5 = '" + i64ArtikelNrEAN + "') ";
                         }
                         if (!string.IsNullOrEmpty(sLagerNr)) {
                             sSQL += "AND Inventur.LagerNr = @LagerNr ";

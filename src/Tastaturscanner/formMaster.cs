@@ -500,6 +500,7 @@ namespace MobileInventurTastaturScanner
 
         private void formMaster_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            if (_con == null || _con.State != ConnectionState.Open) return;
 
             lblInitialize.Text = "Beenden ...";
             Application.DoEvents();
@@ -567,7 +568,7 @@ namespace MobileInventurTastaturScanner
                 { 
                     sw.WriteLine(_dr.GetValue(0).ToString().PadLeft(5, '0') + "|" +
                                  _dr.GetValue(1).ToString().PadLeft(2, '0') + "|" +
-                                 _dr.GetValue(2).ToString().Replace(".", "").Replace(",", "").PadLeft(9, '0').PadRight(12, '0'));
+                                 Convert.ToDouble(_dr.GetValue(2)).ToString("000000000.000", CultureInfo.InvariantCulture).Replace(".", ""));
                 }
 
                 _dr.Close();
