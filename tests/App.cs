@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlServerCe;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,6 +22,7 @@ sealed class App
     public const string Pfad = @"\Application\MobileInventur\";
     public readonly string Ordner;
     Thread ui;
+    Form[] alt;
     public formMaster Master;
 
     // Export: Dateiname (ohne Pfad) und Zeilen
@@ -32,22 +34,21 @@ sealed class App
             File.WriteAllLines(Path.Combine(Ordner, Pfad + datei.Key), datei.Value, Encoding.GetEncoding(1252));
     }
 
-    Form[] alt;
-
-    public App Start()
+    public App Start(string kultur = "")
     {
         alt = Offene();
         Environment.CurrentDirectory = Ordner;
         ui = new Thread(() => typeof(formMaster).Assembly.EntryPoint.Invoke(null, null));
         ui.IsBackground = true;
+        ui.CurrentCulture = new CultureInfo(kultur);
         ui.Start();
         return this;
     }
 
     // Start bis OK freigegeben ist
-    public App Bereit()
+    public App Bereit(string kultur = "")
     {
-        Start();
+        Start(kultur);
         Master = Fenster<formMaster>();
         Warte(() => Lies(() => Feld<Button>(Master, "btnOK").Enabled));
         return this;
@@ -92,10 +93,18 @@ sealed class App
     {
         Form box = Warte(() => Offene().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"));
         string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-        Form[] vorher = Offene();
-        box.Invoke((Action)(() => box.DialogResult = antwort));
-        Ruhe(vorher);
+        Schliesse(box, antwort);
         return text;
+    }
+
+    // Modales Fenster schließen; mit BeginInvoke, denn ein Invoke, das eine modale Schleife beendet,
+    // lässt unter Mono Application.Run beim Beenden nicht mehr zurückkehren
+    public void Schliesse(Form f, DialogResult ergebnis = DialogResult.Cancel)
+    {
+        Form[] vorher = Offene();
+        f.BeginInvoke((Action)(() => f.DialogResult = ergebnis));
+        Warte(() => !Offene().Contains(f));
+        Ruhe(vorher);
     }
 
     public static T Feld<T>(object o, string name)
