@@ -88,9 +88,9 @@ public class JobTests
             app.Ausfuehren("INSERT INTO Inventur (ArtikelNr, LagerNr, AnzGeb, AnzEinh, AnzOffene, InvKlEinh) VALUES (" + werte + ")");
     }
 
-    static void Ende(App app, Form f)
+    static void Ende(App app, params Form[] fenster)
     {
-        app.Klick(f, "btnSchliessen");
+        Schliessen(app, fenster);
         app.Klick(app.Master, "btnBeenden");
         Assert.StartsWith("Programm beenden?", app.Meldung(DialogResult.Yes));
         Assert.True(app.Beendet());
@@ -206,10 +206,7 @@ public class JobTests
         h = History(app, 0, "", "rbSummeAnsicht", "rbSortArtikel");
         Assert.Equal(new object[] { "120|01", "600|02", "951|01", "951|02" }, Grid(app, h).Select(z => (object)string.Join("|", ((string)z).Split('|').Where((t, i) => i == 0 || i == 2))));
         Assert.False(app.Lies(() => App.Feld<Button>(h, "btnKorr").Visible || App.Feld<Button>(h, "btnLoeschen").Visible));
-        Schliessen(app, h, app.Fenster<formHistorySelect>());
-        app.Klick(app.Master, "btnBeenden");
-        app.Meldung(DialogResult.Yes);
-        Assert.True(app.Beendet());
+        Ende(app, h, app.Fenster<formHistorySelect>());
     }
 
     [Fact]
@@ -227,10 +224,7 @@ public class JobTests
 
         Assert.Equal("1|951|Pils|01|1 à 20|3 Flasche|0.000 CL", Grid(app, h)[0]);
         Assert.Equal(new object[] { "951|01|1|3|0|11500" }, Zeilen(app, Inventur.Replace("ORDER BY", "WHERE ID = 1 ORDER BY")));
-        Schliessen(app, h, app.Fenster<formHistorySelect>());
-        app.Klick(app.Master, "btnBeenden");
-        app.Meldung(DialogResult.Yes);
-        Assert.True(app.Beendet());
+        Ende(app, h, app.Fenster<formHistorySelect>());
     }
 
     [Fact]
@@ -249,10 +243,7 @@ public class JobTests
         app.Klick(h, "btnLoeschen");
         Assert.Equal("Sämtliche Eingaben von Artikel 951 Pils in Lager 01 löschen?", app.Meldung(DialogResult.Yes));
         Assert.Equal(new object[] { "2", "5" }, Zeilen(app, "SELECT ID FROM Inventur ORDER BY ID"));
-        Schliessen(app, h, app.Fenster<formHistorySelect>());
-        app.Klick(app.Master, "btnBeenden");
-        app.Meldung(DialogResult.Yes);
-        Assert.True(app.Beendet());
+        Ende(app, h, app.Fenster<formHistorySelect>());
     }
 
     [Fact]
