@@ -37,6 +37,7 @@ sealed class App
     public App Start(string kultur = "")
     {
         alt = Offene();
+        Master = null;
         Environment.CurrentDirectory = Ordner;
         ui = new Thread(() => typeof(formMaster).Assembly.EntryPoint.Invoke(null, null));
         ui.IsBackground = true;
@@ -54,7 +55,16 @@ sealed class App
         return this;
     }
 
-    public bool Beendet(int ms = 20000) { return ui.Join(ms); }
+    // Das Programm ist beendet, wenn sein Thread endet oder sein Fenster geschlossen ist: nach dem
+    // Schließen von formMaster kehrt Application.Run unter Mono auf einem weiteren Thread im selben
+    // Prozess nicht immer zurück (WM_QUIT geht verloren); ein eigener Prozess je Start hat das nicht
+    public bool Beendet(int ms = 20000)
+    {
+        Stopwatch sw = Stopwatch.StartNew();
+        while (!ui.Join(20))
+            if ((Master != null && Master.IsDisposed) || sw.ElapsedMilliseconds > ms) return Master != null && Master.IsDisposed;
+        return true;
+    }
 
     public static T Warte<T>(Func<T> f)
     {

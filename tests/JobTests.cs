@@ -88,9 +88,12 @@ public class JobTests
             app.Ausfuehren("INSERT INTO Inventur (ArtikelNr, LagerNr, AnzGeb, AnzEinh, AnzOffene, InvKlEinh) VALUES (" + werte + ")");
     }
 
+    // formEingabe über Schließen, die Fenster ohne eigenen Knopf wie über die Titelleiste
     static void Ende(App app, params Form[] fenster)
     {
-        Schliessen(app, fenster);
+        foreach (Form f in fenster)
+            if (f is formEingabe) app.Klick(f, "btnSchliessen");
+            else app.Schliesse(f);
         app.Klick(app.Master, "btnBeenden");
         Assert.StartsWith("Programm beenden?", app.Meldung(DialogResult.Yes));
         Assert.True(app.Beendet());
