@@ -61,9 +61,9 @@ sealed class App
     public bool Beendet(int ms = 20000)
     {
         Stopwatch sw = Stopwatch.StartNew();
-        while (!ui.Join(20))
-            if ((Master != null && Master.IsDisposed) || sw.ElapsedMilliseconds > ms) return Master != null && Master.IsDisposed;
-        return true;
+        while (sw.ElapsedMilliseconds < ms)
+            if (ui.Join(20) || (Master != null && Master.IsDisposed)) return true;
+        return false;
     }
 
     public static T Warte<T>(Func<T> f)
@@ -125,7 +125,9 @@ sealed class App
     // auf dem Thread der Fenster, über formMaster, dessen Fenster bis zum Ende besteht
     public T Lies<T>(Func<T> f)
     {
-        return (T)Master.Invoke(f);
+        IAsyncResult r = Master.BeginInvoke(f);
+        if (!r.AsyncWaitHandle.WaitOne(20000)) throw new TimeoutException();
+        return (T)Master.EndInvoke(r);
     }
 
     // Klick wie der Benutzer: Fokus auf den Knopf, dann Click
