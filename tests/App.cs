@@ -34,12 +34,21 @@ sealed class App
             File.WriteAllLines(Path.Combine(Ordner, Pfad + datei.Key), datei.Value, Encoding.GetEncoding(1252));
     }
 
+    // Nur ein Programm zur Zeit: läuft die Nachrichtenschleife eines früheren Starts noch, nimmt sie
+    // dem neuen Ereignisse vom X-Server weg, und Monos ScrollWindow (DataGrid) wartet ohne Ende darauf
+    static Thread frueher;
+
     public App Start(string kultur = "")
     {
+        if (frueher != null && frueher.IsAlive)
+        {
+            frueher.Abort();
+            frueher.Join(20000);
+        }
         alt = Offene();
         Master = null;
         Environment.CurrentDirectory = Ordner;
-        ui = new Thread(() => typeof(formMaster).Assembly.EntryPoint.Invoke(null, null));
+        frueher = ui = new Thread(() => typeof(formMaster).Assembly.EntryPoint.Invoke(null, null));
         ui.IsBackground = true;
         ui.CurrentCulture = new CultureInfo(kultur);
         ui.Start();
@@ -130,22 +139,22 @@ sealed class App
         return (T)Master.EndInvoke(r);
     }
 
-    // Klick wie der Benutzer: Fokus auf den Knopf, dann Click
-    public void Klick(Form f, string knopf)
+    // Klick wie der Benutzer: Fokus auf den Knopf, dann Click; schnell getippt bleibt der Fokus im Feld
+    public void Klick(Form f, string knopf, bool fokus = true)
     {
         Button b = Feld<Button>(f, knopf);
         bool[] fertig = letzterKlick = new[] { false };
         Form[] vorher = Offene();
-        Master.BeginInvoke((Action)(() => { b.Focus(); b.PerformClick(); fertig[0] = true; }));
+        Master.BeginInvoke((Action)(() => { if (fokus) b.Focus(); b.PerformClick(); fertig[0] = true; }));
         Ruhe(vorher);
     }
 
     // Ziffern über den Ziffernblock in ein Eingabefeld
-    public void Tippe(Form f, string feld, string ziffern)
+    public void Tippe(Form f, string feld, string ziffern, bool fokus = true)
     {
         Lies(() => Feld<TextBox>(f, feld).Focus());
         foreach (char c in ziffern)
-            Klick(f, c == '.' ? "btnZiffer_Dec" : "btnZiffer_" + c);
+            Klick(f, c == '.' ? "btnZiffer_Dec" : "btnZiffer_" + c, fokus);
     }
 
     public string Text(Control f, string feld)

@@ -115,7 +115,7 @@ public class JobTests
         app.Klick(f, "btnOK");
 
         Artikel(app, f, "4012345678901");
-        app.Tippe(f, "tbEinheiten", "25");
+        app.Tippe(f, "tbEinheiten", "25", fokus: false);
         app.Klick(f, "btnOK");
 
         Assert.Equal(new object[] { "951|01|2|3|2.5|21525", "951|01|1|5|0|12500" }, Zeilen(app, Inventur));

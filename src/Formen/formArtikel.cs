@@ -49,7 +49,7 @@ namespace MobileInventurTastaturScanner
             // 
             this.btnUebernehmen.Location = new System.Drawing.Point(3, 245);
             this.btnUebernehmen.Name = "btnUebernehmen";
-            this.btnUebernehmen.Size = new System.Drawing.Size(89, 20);
+            this.btnUebernehmen.Size = new System.Drawing.Size(89, 22);
             this.btnUebernehmen.TabIndex = 2;
             this.btnUebernehmen.Text = "Übernehmen";
             this.btnUebernehmen.Click += new System.EventHandler(this.btnUebernehmen_Click);
@@ -58,7 +58,7 @@ namespace MobileInventurTastaturScanner
             // 
             this.btnAbbrechen.Location = new System.Drawing.Point(148, 245);
             this.btnAbbrechen.Name = "btnAbbrechen";
-            this.btnAbbrechen.Size = new System.Drawing.Size(89, 20);
+            this.btnAbbrechen.Size = new System.Drawing.Size(89, 22);
             this.btnAbbrechen.TabIndex = 3;
             this.btnAbbrechen.Text = "Abbrechen";
             this.btnAbbrechen.Click += new System.EventHandler(this.btnAbbrechen_Click);

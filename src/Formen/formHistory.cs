@@ -346,7 +346,7 @@ namespace MobileInventurTastaturScanner {
             // 
             this.btnKorr.Location = new System.Drawing.Point(3, 245);
             this.btnKorr.Name = "btnKorr";
-            this.btnKorr.Size = new System.Drawing.Size(81, 20);
+            this.btnKorr.Size = new System.Drawing.Size(81, 22);
             this.btnKorr.TabIndex = 1;
             this.btnKorr.Text = "Korrigieren";
             this.btnKorr.Click += new System.EventHandler(this.btnKorr_Click);
@@ -355,7 +355,7 @@ namespace MobileInventurTastaturScanner {
             // 
             this.btnLoeschen.Location = new System.Drawing.Point(156, 245);
             this.btnLoeschen.Name = "btnLoeschen";
-            this.btnLoeschen.Size = new System.Drawing.Size(81, 20);
+            this.btnLoeschen.Size = new System.Drawing.Size(81, 22);
             this.btnLoeschen.TabIndex = 2;
             this.btnLoeschen.Text = "Löschen";
             this.btnLoeschen.Click += new System.EventHandler(this.btnLoeschen_Click);

@@ -975,6 +975,7 @@ namespace MobileInventurTastaturScanner
         private void btnZiffer_Click(object sender, System.EventArgs e)
         {
             Button btnClicked = (Button)sender;
+            if (tBoxAktuell.Focused) textBox_LostFocus(tBoxAktuell, e);
 
             if (btnClicked.Text == "C")
             {
