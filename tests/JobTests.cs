@@ -216,17 +216,29 @@ public class JobTests
     public void Korrektur_eines_Eintrags()
     {
         App app = Programm();
+        app.Klick(Eingabe(app), "btnSchliessen"); // gezählt wird nach OK, das die Artikelliste des Lagers liest
         Eintraege(app);
+        app.Ausfuehren("INSERT INTO Inventur (ArtikelNr, LagerNr, AnzGeb, AnzEinh, AnzOffene, InvKlEinh) VALUES (200, '01', 0, 1, 0, 12000)");
         formHistory h = History(app, 0, "", "rbEinzeln", "rbSortEingabe");
         app.Klick(h, "btnKorr");
         formEingabe f = app.Fenster<formEingabe>();
         Assert.Equal(new[] { "Korrektur 01 Hauptlager", "1", "0.000" }, new[] { app.Lies(() => f.Text), app.Text(f, "tbGebinde"), app.Text(f, "tbEinheiten") });
         app.Tippe(f, "tbEinheiten", "C3");
+        app.Tippe(f, "tbOffene", "C");
+        app.Klick(f, "btnOK");
+        app.Klick(f, "btnSchliessen");
+
+        // Gewichtsartikel: Gramm mit Tara zählen mit
+        app.Lies(() => App.Feld<DataGrid>(h, "dataGrid1").CurrentRowIndex = 5);
+        app.Klick(h, "btnKorr");
+        f = app.Fenster<formEingabe>();
+        app.Tippe(f, "tbGramm", "5000");
+        app.Tippe(f, "tbAnzTara", "1");
         app.Klick(f, "btnOK");
         app.Klick(f, "btnSchliessen");
 
         Assert.Equal("1|951|Pils|01|1 à 20|3 Flasche|0.000 CL", Grid(app, h)[0]);
-        Assert.Equal(new object[] { "951|01|1|3|0|11500" }, Zeilen(app, Inventur.Replace("ORDER BY", "WHERE ID = 1 ORDER BY")));
+        Assert.Equal(new object[] { "951|01|1|3|0|11500", "200|01|0|1|4650|16650" }, Zeilen(app, Inventur.Replace("ORDER BY", "WHERE ID IN (1, 6) ORDER BY")));
         Ende(app, h, app.Fenster<formHistorySelect>());
     }
 

@@ -58,6 +58,7 @@ namespace MobileInventurTastaturScanner {
 
             formHistory history = new formHistory(sLagerNr, i64ArtikelNrEAN, iKomp, iSort);
             history.ShowDialog();
+            history.Dispose();
         }
 
         protected override void Dispose(bool disposing) {

@@ -76,7 +76,7 @@ namespace MobileInventurTastaturScanner
                     sr = new StreamReader(sFileLager, Encoding.GetEncoding(1252));
 
                     string sLine;
-                    while ((sLine = sr.ReadLine()) != null)
+                    while (!String.IsNullOrEmpty(sLine = sr.ReadLine()))
                     {
                         comboBoxLager.Items.Add(sLine.Substring(0, 2) + " " + sLine.Substring(3));
                         sListLager.Add(sLine.Substring(0, 2));

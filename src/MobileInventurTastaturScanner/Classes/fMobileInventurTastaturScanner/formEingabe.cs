@@ -917,10 +917,14 @@ namespace MobileInventurTastaturScanner
             catch (SqlCeException SqlCeEx)
             {
                 MessageBox.Show(SqlCeEx.Message);
+                try { _dr.Close(); }
+                catch { }
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                try { _dr.Close(); }
+                catch { }
             }
         }
 
@@ -1146,7 +1150,7 @@ namespace MobileInventurTastaturScanner
                                 return;
                             }
 
-                            if (iGramm / iAnzTara > dblGesamtgewicht)
+                            if ((double)iGramm / iAnzTara > dblGesamtgewicht)
                             {
                                 tbAnzTara.Text = string.Format("{0:0}", Math.Ceiling(iGramm / dblGesamtgewicht));
                                 DialogResult result = MessageBox.Show("Anzahl Tara (" + iAnzTara + ") ist zu gering für ein Gesamtgewicht von " + iGramm + ".\nAnzahl Tara wird erhöht auf " + tbAnzTara.Text + ".\nFortfahren (OK) oder Eingabe korrigieren (Abbrechen)?", "Anzahl Tara", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -1216,6 +1220,12 @@ namespace MobileInventurTastaturScanner
             }
             else // Korrektur
             {
+                textBox_Alle_Formatieren();
+                if (cbInvInGramm.Checked)
+                {
+                    iGramm = int.Parse(tbGramm.Text);
+                    iAnzTara = int.Parse(tbAnzTara.Text);
+                }
                 EingabeUmrechnenInKlEinh();
 
                 sSQL = "UPDATE Inventur SET AnzGeb = @Gebinde, AnzEinh = @Einheiten, AnzOffene = @Offene, InvKlEinh = @KlEinh WHERE ID = " + iID;
