@@ -108,15 +108,15 @@ namespace MobileInventurTastaturScanner
             BezColumn.MappingName = formMaster.tblArtikel.Columns[1].ColumnName;
             BezColumn.HeaderText = BezColumn.MappingName;
 
-            // EAN_1
-            DataGridTextBoxColumn EAN1Column = new DataGridTextBoxColumn();
-            EAN1Column.Width = (int)(Math.Floor(iTableWidth * 0.18));
-            EAN1Column.MappingName = formMaster.tblArtikel.Columns[2].ColumnName;
-            EAN1Column.HeaderText = EAN1Column.MappingName;
+            // Karte
+            DataGridTextBoxColumn KarteColumn = new DataGridTextBoxColumn();
+            KarteColumn.Width = (int)(Math.Floor(iTableWidth * 0.18));
+            KarteColumn.MappingName = formMaster.tblArtikel.Columns[2].ColumnName;
+            KarteColumn.HeaderText = KarteColumn.MappingName;
 
             dataGridTableStyle1.GridColumnStyles.Add(ArtikelNrColumn);
             dataGridTableStyle1.GridColumnStyles.Add(BezColumn);
-            dataGridTableStyle1.GridColumnStyles.Add(EAN1Column);
+            dataGridTableStyle1.GridColumnStyles.Add(KarteColumn);
 
             dataGridArtikel.TableStyles.Clear();
             dataGridArtikel.TableStyles.Add(dataGridTableStyle1);

@@ -162,7 +162,7 @@ namespace MobileInventurTastaturScanner
             }
         }
 
-        private void formMaster_GotFocus(object sender, EventArgs e)
+        private void formMaster_Shown(object sender, EventArgs e)
         {
             if (bInitialize)
             {

@@ -153,7 +153,7 @@ namespace MobileInventurTastaturScanner
             this.Text = "X3000 Mobile Inventur";
             this.Load += new System.EventHandler(this.formMaster_Load);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.formMaster_Closing);
-            this.Shown += new System.EventHandler(this.formMaster_GotFocus);
+            this.Shown += new System.EventHandler(this.formMaster_Shown);
             this.ResumeLayout(false);
         }
 
