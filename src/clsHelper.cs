@@ -16,7 +16,7 @@ namespace MobileInventurTastaturScanner
             }
             result[1] = Math.Floor(((KlEinheiten - packAmount) / FaktorEinheiten) / Inhalt);
             unitAmount = Math.Round(result[1] * Inhalt * FaktorEinheiten, 0);
-            result[2] = Math.Round(((KlEinheiten - packAmount) - unitAmount) / ((double) FaktorOffene), 3);
+            result[2] = Math.Round(((KlEinheiten - packAmount) - unitAmount) / FaktorOffene, 3);
             return result;
         }
     }

@@ -96,8 +96,7 @@ namespace MobileInventurTastaturScanner
             int iTableWidth = dataGridArtikel.Width - 10;
 
             // ArtikelNr
-            DataGridTextBoxColumn ArtikelNrColumn = null;
-            ArtikelNrColumn = new DataGridTextBoxColumn();
+            DataGridTextBoxColumn ArtikelNrColumn = new DataGridTextBoxColumn();
             ArtikelNrColumn.Width = (int)(Math.Floor(iTableWidth * 0.21));
             ArtikelNrColumn.MappingName = formMaster.tblArtikel.Columns[0].ColumnName;
             ArtikelNrColumn.HeaderText = ArtikelNrColumn.MappingName;

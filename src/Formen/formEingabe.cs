@@ -970,9 +970,7 @@ namespace MobileInventurTastaturScanner
         // führende Nullen entfernen z.B. (0951 = 00951 = 951)
         private string VornullenEntfernen(string s)
         {
-            string sTrim = s;
-            sTrim = sTrim.TrimStart('0');
-            return sTrim;
+            return s.TrimStart('0');
         }
 
         // Komma nur als 1-maliges Trennzeichen nach Vorkommastellen

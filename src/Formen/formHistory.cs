@@ -57,9 +57,9 @@ namespace MobileInventurTastaturScanner {
                 if (iKomp == 1) {
                     // Datagrid wird eingerichtet
                     sSQL = "SELECT ID, Inventur.ArtikelNr AS Nr, Artikel.Bezeichnung AS Bez, Inventur.LagerNr AS La, " +
-                        "LTRIM(STR(AnzGeb, 3, 0)) + \' à \' + LTRIM(STR(Artikel.EinhProGeb, 5, 0)) AS Geb, " +
-                        "LTRIM(STR(AnzEinh, 6, 0)) + \' \' + Artikel.MengenEinh AS Einh, " +
-                        "LTRIM(STR(AnzOffene, 8, 3)) + \' \' + Artikel.OffeneEinh AS Offen " +
+                        "LTRIM(STR(AnzGeb, 3, 0)) + ' à ' + LTRIM(STR(Artikel.EinhProGeb, 5, 0)) AS Geb, " +
+                        "LTRIM(STR(AnzEinh, 6, 0)) + ' ' + Artikel.MengenEinh AS Einh, " +
+                        "LTRIM(STR(AnzOffene, 8, 3)) + ' ' + Artikel.OffeneEinh AS Offen " +
                         "FROM Inventur LEFT JOIN Artikel ON Inventur.ArtikelNr = Artikel.ArtikelNr AND Inventur.LagerNr = Artikel.LagerNr ";
 
                     if (i64ArtikelNrEAN > 0) {

@@ -303,7 +303,7 @@ namespace MobileInventurTastaturScanner
                 for (int i = 0; i < sListLager.Count; i++)
                 {
                     iRowCount = 0;
-                    iRowsInserted = 0; ;
+                    iRowsInserted = 0;
                     iProzentGelesen = 0;
                     iProzentHuerde = 1;
                     progressBar1.Value = 0;
@@ -385,7 +385,7 @@ namespace MobileInventurTastaturScanner
                         cmd.ExecuteNonQuery();
 
                         iRowsInserted += 1;
-                        iProzentGelesen = Convert.ToInt32(((double)iRowsInserted / (double)iRowCount) * 100);
+                        iProzentGelesen = Convert.ToInt32(((double)iRowsInserted / iRowCount) * 100);
                         if (iProzentGelesen >= iProzentHuerde)
                         {
                             if (iProzentGelesen > 100) iProzentGelesen = 100;
@@ -495,7 +495,7 @@ namespace MobileInventurTastaturScanner
 
         private void btnBeenden_Click(object sender, EventArgs e)
         {
-            this.Close(); ;
+            this.Close();
         }
 
         private void formMaster_Closing(object sender, System.ComponentModel.CancelEventArgs e)
