@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using MobileInventurTastaturScanner;
 using Xunit;
 
-public class JobTests
+public class InventurTests
 {
     // Lager 01 in Nummernfolge 77, 120, 200, 951 und in Kartenfolge 120, 200, 77, 951;
     // Lager 02 mit Fehlerfällen, Lager 03 ohne Artikel
